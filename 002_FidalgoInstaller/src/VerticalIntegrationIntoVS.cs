@@ -8,12 +8,18 @@ namespace FidalgoInstaller
   {
     public static void Main(string[] args)
     {
+      if (args.Length == 0)
+      {
+        Console.Error.WriteLine("Usage: FidalgoInstaller install|uninstall");
+        Environment.ExitCode = 1;
+        return;
+      }
       VerticalIntegrationIntoVS installer = new VerticalIntegrationIntoVS(args[0]);
       // The mode is matched without regard to case, so "install" and "INSTALL" both work; any
       // other value does nothing.
-      if (args[0].ToUpper() == "INSTALL") 
+      if (args[0].ToUpperInvariant() == "INSTALL") 
         installer.OnAfterInstall();
-      if (args[0].ToUpper() == "UNINSTALL")
+      if (args[0].ToUpperInvariant() == "UNINSTALL")
         installer.OnAfterUninstall();
 
     }
@@ -24,7 +30,7 @@ namespace FidalgoInstaller
 
     protected void OnAfterInstall()
     {
-      // Any exception ends the whole pass, so the tools after the failing one are not refreshed.
+      // A tool that fails to start is reported and the pass goes on; any other exception ends it.
       try
       {
         // Each lookup returns an empty string when the tool is not installed, and the refresh step
@@ -165,7 +171,15 @@ namespace FidalgoInstaller
         // UseShellExecute must be false for CreateNoWindow to take effect.
         processStartInfo.UseShellExecute = false;
         // The tool is started and not waited for, so several refreshes may run at once.
-        Process process = Process.Start(processStartInfo);
+        try
+        {
+          Process process = Process.Start(processStartInfo);
+        }
+        catch (Exception e)
+        {
+          Console.Error.WriteLine(devEnvLocation + ": " + e.Message);
+          Environment.ExitCode = 1;
+        }
       }
     }
     #endregion
