@@ -173,7 +173,7 @@ namespace FidalgoInstaller
         // The tool is started and not waited for, so several refreshes may run at once.
         try
         {
-          Process process = Process.Start(processStartInfo);
+          Process.Start(processStartInfo);
         }
         catch (Exception e)
         {
