@@ -12,7 +12,7 @@ namespace Microsoft.VisualStudio.IndigoTemplates
 		{
 		}
 
-		void IWizard.RunStarted(object application, System.Collections.Generic.Dictionary<string, string> replacementsDictionary, WizardRunKind runKind, object[] customParams)
+		void IWizard.RunStarted(object application, Dictionary<string, string> replacementsDictionary, WizardRunKind runKind, object[] customParams)
 		{
 		}
 		/// <summary>
